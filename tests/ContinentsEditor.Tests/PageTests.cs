@@ -6,72 +6,69 @@ namespace ContinentsEditor.Tests
     /// <summary>
     /// The jobs of Default.aspx and AddTown.aspx, each on a continent, countries and towns of its own.
     /// </summary>
-    public class PageTests : IClassFixture<Site>
+    public class PageTests(Site site) : IClassFixture<Site>
     {
-        private readonly Browser browser;
-        private string continentId;
+        private readonly Browser browser = new Browser(site);
+        private int continent;
 
-        public PageTests(Site site)
+        /// <summary>
+        /// Stores a new continent, and a country and town in it when their names are given; returns their ids.
+        /// </summary>
+        private static int[] Seed(string country = null, string town = null)
         {
-            browser = new Browser(site);
-        }
-
-        private static int Continent(string name)
-        {
-            return (int)Site.Sql("INSERT INTO \"Continents\" (\"Name\") VALUES (@p0) RETURNING \"ContinentId\"", name);
-        }
-
-        private static int Country(string name, int continentId)
-        {
-            return (int)Site.Sql("INSERT INTO \"Countries\" (\"Name\", \"Population\", \"Language\", \"ContinentId\") " +
-                "VALUES (@p0, @p1, @p2, @p3) RETURNING \"CountryId\"", name, 1000, "Old language", continentId);
-        }
-
-        private static int Town(string name, int countryId)
-        {
-            return (int)Site.Sql("INSERT INTO \"Towns\" (\"Name\", \"Population\", \"CountryId\") " +
-                "VALUES (@p0, @p1, @p2) RETURNING \"TownId\"", name, 50, countryId);
+            var ids = new[] { (int)Site.Sql("INSERT INTO \"Continents\" (\"Name\") VALUES (@p0) RETURNING \"ContinentId\"",
+                Site.Unique("Continent")), 0, 0 };
+            if (country != null)
+            {
+                ids[1] = (int)Site.Sql("INSERT INTO \"Countries\" (\"Name\", \"Population\", \"Language\", \"ContinentId\") " +
+                    "VALUES (@p0, 1000, 'Old language', @p1) RETURNING \"CountryId\"", country, ids[0]);
+            }
+            if (town != null)
+            {
+                ids[2] = (int)Site.Sql("INSERT INTO \"Towns\" (\"Name\", \"Population\", \"CountryId\") " +
+                    "VALUES (@p0, 50, @p1) RETURNING \"TownId\"", town, ids[1]);
+            }
+            return ids;
         }
 
         /// <summary>
-        /// Opens Default.aspx and picks the continent in the list box, as every later post keeps it picked.
+        /// Opens Default.aspx and picks the continent; every later post keeps it picked, as a browser does.
         /// </summary>
-        private void Pick(int continent)
+        private void Pick(int id, bool pickFirstCountry = false)
         {
-            continentId = continent.ToString();
+            continent = id;
             browser.Get("Default.aspx");
             Post("listBoxContinents");
+            if (pickFirstCountry)
+            {
+                Post("gridViewCountries", "Select$0");
+            }
         }
 
         private void Post(string target, string argument = "", params string[] fields)
         {
-            browser.Post("Default.aspx", target, argument, fields.Concat(new[] { "listBoxContinents", continentId }).ToArray());
+            browser.Post("Default.aspx", target, argument, fields.Concat(["listBoxContinents", continent.ToString()]).ToArray());
         }
 
         [Fact]
         public void ListsEveryContinent()
         {
-            var name = Site.Unique("Continent");
-            var id = Continent(name);
+            var id = Seed()[0];
             browser.Get("Default.aspx");
-            Assert.Contains("<option value=\"" + id + "\">" + name + "</option>", browser.Html);
+            Assert.Contains($"<option value=\"{id}\">{Site.Sql("SELECT \"Name\" FROM \"Continents\" WHERE \"ContinentId\" = @p0", id)}<", browser.Html);
         }
 
         [Fact]
         public void PickingAContinentShowsItsCountriesAndClearsTheTowns()
         {
-            var continent = Continent(Site.Unique("Continent"));
-            var country = Site.Unique("Country");
-            var town = Site.Unique("Town");
-            Town(town, Country(country, continent));
-            var other = Continent(Site.Unique("Continent"));
-            var otherCountry = Site.Unique("Country");
-            Country(otherCountry, other);
-            Pick(continent);
-            Post("gridViewCountries", "Select$0");
-            continentId = other.ToString();
+            string country = Site.Unique("Country"), town = Site.Unique("Town"), other = Site.Unique("Country");
+            var first = Seed(country, town)[0];
+            var second = Seed(other)[0];
+            Pick(first, true);
+            Assert.Contains(town, browser.Html);
+            continent = second;
             Post("listBoxContinents");
-            Assert.Contains(otherCountry, browser.Html);
+            Assert.Contains(other, browser.Html);
             Assert.DoesNotContain(country, browser.Html);
             Assert.DoesNotContain(town, browser.Html);
         }
@@ -79,113 +76,91 @@ namespace ContinentsEditor.Tests
         [Fact]
         public void PickingACountryShowsItsTowns()
         {
-            var continent = Continent(Site.Unique("Continent"));
             var town = Site.Unique("Town");
-            Town(town, Country(Site.Unique("Country"), continent));
-            Pick(continent);
-            Post("gridViewCountries", "Select$0");
+            Pick(Seed(Site.Unique("Country"), town)[0], true);
             Assert.Contains(town + " (50)", browser.Html);
         }
 
         [Fact]
         public void AddsACountryToThePickedContinent()
         {
-            var continent = Continent(Site.Unique("Continent"));
             var country = Site.Unique("Country");
-            Pick(continent);
+            Pick(Seed()[0]);
             Post("ButtonAddCountry");
-            Post("btnAddCountry", "", "TextBoxAddCountryName", country, "TextBoxAddCountryPopulation", "42",
-                "TextBoxAddCountryLanguage", "Language");
+            Post("btnAddCountry", "", "TextBoxAddCountryName", country, "TextBoxAddCountryPopulation", "42", "TextBoxAddCountryLanguage", "L");
             Assert.Contains(country, browser.Html);
-            Assert.Equal(42, Site.Sql("SELECT \"Population\" FROM \"Countries\" WHERE \"Name\" = @p0 AND \"ContinentId\" = @p1",
-                country, continent));
+            Assert.Equal(continent, Site.Sql("SELECT \"ContinentId\" FROM \"Countries\" WHERE \"Name\" = @p0 AND \"Population\" = 42", country));
         }
 
         [Fact]
         public void EditsACountry()
         {
-            var continent = Continent(Site.Unique("Continent"));
-            var country = Site.Unique("Country");
-            var id = Country(country, continent);
-            var renamed = Site.Unique("Country");
-            Pick(continent);
+            string country = Site.Unique("Country"), renamed = Site.Unique("Country");
+            var ids = Seed(country);
+            Pick(ids[0]);
             Post("gridViewCountries", "Edit$0");
-            Assert.Contains("value=\"" + country + "\"", browser.Html);
-            Post("EditCountry", "", "TextBoxAddCountryName", renamed, "TextBoxAddCountryPopulation", "7",
-                "TextBoxAddCountryLanguage", "New language");
+            Assert.Contains($"value=\"{country}\"", browser.Html);
+            Post("EditCountry", "", "TextBoxAddCountryName", renamed, "TextBoxAddCountryPopulation", "7", "TextBoxAddCountryLanguage", "New");
             Assert.Contains(renamed, browser.Html);
-            Assert.Equal(renamed + " 7 New language", Site.Sql(
-                "SELECT \"Name\" || ' ' || \"Population\" || ' ' || \"Language\" FROM \"Countries\" WHERE \"CountryId\" = @p0", id));
+            Assert.Equal(renamed + " 7 New", Site.Sql(
+                "SELECT concat_ws(' ', \"Name\", \"Population\", \"Language\") FROM \"Countries\" WHERE \"CountryId\" = @p0", ids[1]));
         }
 
         [Fact]
         public void DeletesACountryWithItsTowns()
         {
-            var continent = Continent(Site.Unique("Continent"));
             var country = Site.Unique("Country");
-            var id = Country(country, continent);
-            Town(Site.Unique("Town"), id);
-            Pick(continent);
+            var ids = Seed(country, Site.Unique("Town"));
+            Pick(ids[0]);
             Post("gridViewCountries", "Delete$0");
             Assert.DoesNotContain(country, browser.Html);
-            Assert.Equal(0L, Site.Sql("SELECT count(*) FROM \"Countries\" WHERE \"CountryId\" = @p0", id));
-            Assert.Equal(0L, Site.Sql("SELECT count(*) FROM \"Towns\" WHERE \"CountryId\" = @p0", id));
+            Assert.Equal(0L, Site.Sql("SELECT count(*) FROM \"Towns\" FULL JOIN \"Countries\" USING (\"CountryId\") WHERE \"CountryId\" = @p0", ids[1]));
         }
 
         [Fact]
         public void AddsATownToThePickedCountry()
         {
-            var continent = Continent(Site.Unique("Continent"));
-            var country = Country(Site.Unique("Country"), continent);
             var town = Site.Unique("Town");
-            Pick(continent);
-            Post("gridViewCountries", "Select$0");
+            var ids = Seed(Site.Unique("Country"));
+            Pick(ids[0], true);
             Post("addTownButton");
             Post("ButtonAddTown", "", "TextBoxTownName", town, "TextBoxPopulation", "77");
             Assert.Contains(town + " (77)", browser.Html);
-            Assert.Equal(country, Site.Sql("SELECT \"CountryId\" FROM \"Towns\" WHERE \"Name\" = @p0", town));
+            Assert.Equal(ids[1], Site.Sql("SELECT \"CountryId\" FROM \"Towns\" WHERE \"Name\" = @p0", town));
         }
 
         [Fact]
         public void EditsATown()
         {
-            var continent = Continent(Site.Unique("Continent"));
-            var town = Site.Unique("Town");
-            var id = Town(town, Country(Site.Unique("Country"), continent));
-            var renamed = Site.Unique("Town");
-            Pick(continent);
-            Post("gridViewCountries", "Select$0");
+            string town = Site.Unique("Town"), renamed = Site.Unique("Town");
+            var ids = Seed(Site.Unique("Country"), town);
+            Pick(ids[0], true);
             Post(browser.Link("EditTown"));
-            Assert.Contains("value=\"" + town + "\"", browser.Html);
+            Assert.Contains($"value=\"{town}\"", browser.Html);
             Post("ButtonEditTown", "", "TextBoxTownName", renamed, "TextBoxPopulation", "51");
             Assert.Contains(renamed + " (51)", browser.Html);
-            Assert.Equal(renamed + " 51", Site.Sql("SELECT \"Name\" || ' ' || \"Population\" FROM \"Towns\" WHERE \"TownId\" = @p0", id));
+            Assert.Equal(renamed + " 51", Site.Sql("SELECT concat_ws(' ', \"Name\", \"Population\") FROM \"Towns\" WHERE \"TownId\" = @p0", ids[2]));
         }
 
         [Fact]
         public void DeletesATown()
         {
-            var continent = Continent(Site.Unique("Continent"));
             var town = Site.Unique("Town");
-            var id = Town(town, Country(Site.Unique("Country"), continent));
-            Pick(continent);
-            Post("gridViewCountries", "Select$0");
+            var ids = Seed(Site.Unique("Country"), town);
+            Pick(ids[0], true);
             Post(browser.Link("DeleteTown"));
             Assert.DoesNotContain(town, browser.Html);
-            Assert.Equal(0L, Site.Sql("SELECT count(*) FROM \"Towns\" WHERE \"TownId\" = @p0", id));
+            Assert.Equal(0L, Site.Sql("SELECT count(*) FROM \"Towns\" WHERE \"TownId\" = @p0", ids[2]));
         }
 
         [Fact]
         public void AddTownPageAddsATownToTheNamedCountry()
         {
-            var continent = Continent(Site.Unique("Continent"));
-            var country = Site.Unique("Country");
-            Country(country, continent);
-            var town = Site.Unique("Town");
+            string country = Site.Unique("Country"), town = Site.Unique("Town");
+            var ids = Seed(country);
             browser.Get("AddTown.aspx");
             browser.Post("AddTown.aspx", "btnAdd", "", "txtTownName", town, "txtPopulation", "12", "txtCountryName", country);
-            Pick(continent);
-            Post("gridViewCountries", "Select$0");
+            Pick(ids[0], true);
             Assert.Contains(town + " (12)", browser.Html);
         }
     }

@@ -9,18 +9,16 @@ namespace ContinentsEditor.Tests
     using System.Net.Sockets;
     using System.Text.RegularExpressions;
     using System.Threading;
-    using System.Threading.Tasks;
     using Npgsql;
     using Xunit;
 
     /// <summary>
-    /// The site started as the README starts it (serve.sh: nginx and fastcgi-mono-server4) on free
-    /// loopback ports, against the database that setup.sh made.
+    /// The site started as the README starts it (serve.sh) on free loopback ports, against the
+    /// database that setup.sh made.
     /// </summary>
     public sealed class Site : IDisposable
     {
         private readonly Process server;
-        private readonly string log = Path.GetTempFileName();
 
         public Site()
         {
@@ -29,24 +27,22 @@ namespace ContinentsEditor.Tests
             {
                 root = Path.GetDirectoryName(root.TrimEnd('/'));
             }
-            var httpPort = FreePort();
-            Url = "http://127.0.0.1:" + httpPort + "/";
-            server = Process.Start(new ProcessStartInfo(
-                "bash", "-c \"exec ./serve.sh " + httpPort + " " + FreePort() + " > " + log + " 2>&1\"") { WorkingDirectory = root });
-            using (var client = new HttpClient())
+            var log = Path.GetTempFileName();
+            var ports = new[] { FreePort(), FreePort() };
+            Url = "http://127.0.0.1:" + ports[0] + "/";
+            server = Process.Start(new ProcessStartInfo("bash", $"-c \"exec ./serve.sh {ports[0]} {ports[1]} > {log} 2>&1\"")
             {
-                for (var tries = 0; tries < 180; tries++)
+                WorkingDirectory = root
+            });
+            for (var tries = 0; tries < 180; tries++)
+            {
+                try
                 {
-                    try
-                    {
-                        if (client.GetAsync(Url).Result.IsSuccessStatusCode)
-                        {
-                            return;
-                        }
-                    }
-                    catch (AggregateException)
-                    {
-                    }
+                    new HttpClient().GetStringAsync(Url).Wait();
+                    return;
+                }
+                catch (AggregateException)
+                {
                     Thread.Sleep(1000);
                 }
             }
@@ -76,52 +72,41 @@ namespace ContinentsEditor.Tests
         }
 
         /// <summary>
-        /// Runs SQL on the site's database with values as parameters @p0, @p1, ... and returns the
-        /// first column of the first row.
+        /// Runs SQL on the site's database with the values as parameters @p0, @p1, ...; returns the first value.
         /// </summary>
         public static object Sql(string sql, params object[] values)
         {
-            using (var connection = new NpgsqlConnection("Host=localhost;Database=worlddb;Username=worlddb;Password=worlddb"))
-            using (var command = new NpgsqlCommand(sql, connection))
+            using var connection = new NpgsqlConnection("Host=localhost;Database=worlddb;Username=worlddb;Password=worlddb");
+            using var command = new NpgsqlCommand(sql, connection);
+            for (var i = 0; i < values.Length; i++)
             {
-                for (var i = 0; i < values.Length; i++)
-                {
-                    command.Parameters.AddWithValue("p" + i, values[i]);
-                }
-                connection.Open();
-                return command.ExecuteScalar();
+                command.Parameters.AddWithValue("p" + i, values[i]);
             }
+            connection.Open();
+            return command.ExecuteScalar();
         }
     }
 
     /// <summary>
     /// Opens pages and posts their forms back as a browser does, keeping the session cookie.
     /// </summary>
-    public sealed class Browser
+    public sealed class Browser(Site site)
     {
-        private readonly HttpClient client;
-
-        public Browser(Site site)
-        {
-            client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() })
-            {
-                BaseAddress = new Uri(site.Url)
-            };
-        }
+        private readonly HttpClient client = new HttpClient { BaseAddress = new Uri(site.Url) };
 
         public string Html { get; private set; }
 
         public void Get(string path)
         {
-            Html = Read(client.GetAsync(path));
+            Read(client.GetAsync(path).Result);
         }
 
         /// <summary>
-        /// Posts the form with the page's hidden fields, the event target and argument, and the given fields.
+        /// Posts the page's hidden fields, the event target and argument, and the given name and value pairs.
         /// </summary>
         public void Post(string path, string target, string argument, params string[] fields)
         {
-            var form = Regex.Matches(Html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\"")
+            var form = Regex.Matches(Html, "type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\"")
                 .ToDictionary(m => m.Groups[1].Value, m => WebUtility.HtmlDecode(m.Groups[2].Value));
             form["__EVENTTARGET"] = target;
             form["__EVENTARGUMENT"] = argument;
@@ -129,23 +114,21 @@ namespace ContinentsEditor.Tests
             {
                 form[fields[i]] = fields[i + 1];
             }
-            Html = Read(client.PostAsync(path, new FormUrlEncodedContent(form)));
+            Read(client.PostAsync(path, new FormUrlEncodedContent(form)).Result);
         }
 
         /// <summary>
-        /// The event target of the first link whose id ends with the given control id.
+        /// The event target of the first link whose id ends with the given one.
         /// </summary>
         public string Link(string id)
         {
             return Regex.Match(Html, "__doPostBack\\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value;
         }
 
-        private static string Read(Task<HttpResponseMessage> request)
+        private void Read(HttpResponseMessage response)
         {
-            var response = request.Result;
-            var html = response.Content.ReadAsStringAsync().Result;
-            Assert.True(response.IsSuccessStatusCode, html);
-            return html;
+            Html = response.Content.ReadAsStringAsync().Result;
+            Assert.True(response.IsSuccessStatusCode, Html);
         }
     }
 }
