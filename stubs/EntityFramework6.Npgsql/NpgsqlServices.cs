@@ -4,7 +4,6 @@
 namespace Npgsql
 {
     using System;
-    using System.Collections.Generic;
     using System.Data.Common;
     using System.Data.Entity.Core.Common;
     using System.Data.Entity.Core.Common.CommandTrees;
@@ -93,15 +92,15 @@ namespace Npgsql
                     return Sql(query.Query);
                 case DbInsertCommandTree insert:
                     var sets = insert.SetClauses.Cast<DbSetClause>().ToList();
-                    return "INSERT INTO " + Target(insert.Target)
+                    return "INSERT INTO " + From(insert.Target)
                         + " (" + string.Join(", ", sets.Select(Column)) + ") VALUES ("
                         + string.Join(", ", sets.Select(s => Sql(s.Value))) + ")" + Returning(insert.Returning);
                 case DbUpdateCommandTree update:
-                    return "UPDATE " + Target(update.Target) + " SET "
+                    return "UPDATE " + From(update.Target) + " SET "
                         + string.Join(", ", update.SetClauses.Cast<DbSetClause>().Select(s => Column(s) + " = " + Sql(s.Value)))
                         + " WHERE " + Sql(update.Predicate) + Returning(update.Returning);
                 case DbDeleteCommandTree delete:
-                    return "DELETE FROM " + Target(delete.Target) + " WHERE " + Sql(delete.Predicate);
+                    return "DELETE FROM " + From(delete.Target) + " WHERE " + Sql(delete.Predicate);
                 default:
                     throw new NotSupportedException(tree.GetType().Name);
             }
@@ -129,39 +128,25 @@ namespace Npgsql
                     var name = "c" + command.Parameters.Count;
                     command.Parameters.AddWithValue(name, constant.Value);
                     return "@" + name;
-                case DbNullExpression _:
-                    return "NULL";
                 case DbIsNullExpression isNull:
                     return "(" + Sql(isNull.Argument) + " IS NULL)";
-                case DbNotExpression not:
-                    return "(NOT " + Sql(not.Argument) + ")";
                 case DbAndExpression and:
                     return "(" + Sql(and.Left) + " AND " + Sql(and.Right) + ")";
                 case DbOrExpression or:
                     return "(" + Sql(or.Left) + " OR " + Sql(or.Right) + ")";
-                case DbComparisonExpression comparison:
-                    return "(" + Sql(comparison.Left) + " " + Operators[comparison.ExpressionKind] + " " + Sql(comparison.Right) + ")";
+                case DbComparisonExpression equals when equals.ExpressionKind == DbExpressionKind.Equals:
+                    return "(" + Sql(equals.Left) + " = " + Sql(equals.Right) + ")";
                 default:
                     throw new NotSupportedException(expression.ExpressionKind.ToString());
             }
         }
-
-        private static readonly Dictionary<DbExpressionKind, string> Operators = new Dictionary<DbExpressionKind, string>
-        {
-            { DbExpressionKind.Equals, "=" }, { DbExpressionKind.NotEquals, "<>" },
-            { DbExpressionKind.LessThan, "<" }, { DbExpressionKind.LessThanOrEquals, "<=" },
-            { DbExpressionKind.GreaterThan, ">" }, { DbExpressionKind.GreaterThanOrEquals, ">=" },
-        };
 
         /// <summary>
         /// A row built by the projection becomes one column per field, in the field order EF reads them.
         /// </summary>
         private string Columns(DbExpression projection)
         {
-            if (!(projection is DbNewInstanceExpression row))
-            {
-                return Sql(projection);
-            }
+            var row = (DbNewInstanceExpression)projection;
             var fields = ((RowType)row.ResultType.EdmType).Properties;
             return string.Join(", ", row.Arguments.Select((argument, i) => Sql(argument) + " AS " + Quote(fields[i].Name)));
         }
@@ -170,11 +155,6 @@ namespace Npgsql
         {
             var source = input.Expression is DbScanExpression scan ? Table(scan.Target) : "(" + Sql(input.Expression) + ")";
             return source + " AS " + Quote(input.VariableName);
-        }
-
-        private string Target(DbExpressionBinding target)
-        {
-            return Table(((DbScanExpression)target.Expression).Target) + " AS " + Quote(target.VariableName);
         }
 
         private string Returning(DbExpression returning)
