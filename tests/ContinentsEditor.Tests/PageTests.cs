@@ -21,12 +21,12 @@ namespace ContinentsEditor.Tests
             if (country != null)
             {
                 ids[1] = (int)Site.Sql("INSERT INTO \"Countries\" (\"Name\", \"Population\", \"Language\", \"ContinentId\") " +
-                    "VALUES (@p0, 1000, 'Old language', @p1) RETURNING \"CountryId\"", country, ids[0]);
+                    "VALUES (@p0, @p1, @p2, @p3) RETURNING \"CountryId\"", country, 1000, "Old language", ids[0]);
             }
             if (town != null)
             {
                 ids[2] = (int)Site.Sql("INSERT INTO \"Towns\" (\"Name\", \"Population\", \"CountryId\") " +
-                    "VALUES (@p0, 50, @p1) RETURNING \"TownId\"", town, ids[1]);
+                    "VALUES (@p0, @p1, @p2) RETURNING \"TownId\"", town, 50, ids[1]);
             }
             return ids;
         }
@@ -89,7 +89,7 @@ namespace ContinentsEditor.Tests
             Post("ButtonAddCountry");
             Post("btnAddCountry", "", "TextBoxAddCountryName", country, "TextBoxAddCountryPopulation", "42", "TextBoxAddCountryLanguage", "L");
             Assert.Contains(country, browser.Html);
-            Assert.Equal(continent, Site.Sql("SELECT \"ContinentId\" FROM \"Countries\" WHERE \"Name\" = @p0 AND \"Population\" = 42", country));
+            Assert.Equal(continent, Site.Sql("SELECT \"ContinentId\" FROM \"Countries\" WHERE \"Name\" = @p0 AND \"Population\" = @p1", country, 42));
         }
 
         [Fact]
