@@ -8,7 +8,7 @@
     Population <asp:TextBox ID="txtPopulation" runat="server" />
     Country <asp:TextBox ID="txtCountryName" runat="server" />
     <asp:Button ID="btnAdd" runat="server" Text="Add" OnClick="btnAdd_Click" />
-    <asp:Literal ID="ltErrorMessage" runat="server" />
+    <asp:Literal ID="ltErrorMessage" runat="server" EnableViewState="false" />
 </form>
 </body>
 </html>

@@ -22,7 +22,7 @@ namespace ContinentsEditor
             addTownContainer.Visible = false;
             addTownButton.Visible = false;
             int selectedContinent = int.Parse(listBoxContinents.SelectedValue);
-            var context = new WorldDbEntities();
+            using var context = new WorldDbEntities();
             var continent = context.Continents.FirstOrDefault(x => x.ContinentId == selectedContinent);
             // Countries is read through the continent navigation property, so the context must
             // still be alive when DataBind runs.
@@ -37,7 +37,7 @@ namespace ContinentsEditor
             // SelectedDataKey holds the CountryId of the selected row; later town handlers read
             // the same key, so a country row must stay selected for them to work.
             int selectedCountry = int.Parse(gridViewCountries.SelectedDataKey.Value.ToString());
-            var context = new WorldDbEntities();
+            using var context = new WorldDbEntities();
             var country = context.Countries.FirstOrDefault(x => x.CountryId == selectedCountry);
             ListViewTowns.DataSource = country.Towns;
             ListViewTowns.DataBind();
@@ -65,9 +65,12 @@ namespace ContinentsEditor
         protected void btn_AddTown(object sender, EventArgs e)
         {
             string townName = TextBoxTownName.Text.ToString();
-            int population = int.Parse(TextBoxPopulation.Text.ToString());
+            if (!int.TryParse(TextBoxPopulation.Text.ToString(), out int population))
+            {
+                return;
+            }
             int countryId = int.Parse(gridViewCountries.SelectedDataKey.Value.ToString());
-            var context = new WorldDbEntities();
+            using var context = new WorldDbEntities();
             var country = context.Countries.FirstOrDefault(x => x.CountryId == countryId);
             var town = new Town
             {
@@ -97,10 +100,13 @@ namespace ContinentsEditor
         protected void btn_UpdateCountry(object sender, EventArgs e)
         {
             string countryName = TextBoxAddCountryName.Text;
-            int countryPopulation = int.Parse(TextBoxAddCountryPopulation.Text);
+            if (!int.TryParse(TextBoxAddCountryPopulation.Text, out int countryPopulation))
+            {
+                return;
+            }
             string countryLanguage = TextBoxAddCountryLanguage.Text;
             int selectedContinent = int.Parse(listBoxContinents.SelectedValue);
-            var context = new WorldDbEntities();
+            using var context = new WorldDbEntities();
             var continent = context.Continents.FirstOrDefault(x => x.ContinentId == selectedContinent);
             // Session["selectedCountryIndex"] must have been set by RowEditing first; if it is
             // missing, ToString throws.
@@ -124,9 +130,12 @@ namespace ContinentsEditor
         {
             string countryName = TextBoxAddCountryName.Text.ToString();
             string countryLanguage = TextBoxAddCountryLanguage.Text;
-            int countryPopulation = int.Parse(TextBoxAddCountryPopulation.Text.ToString());
+            if (!int.TryParse(TextBoxAddCountryPopulation.Text.ToString(), out int countryPopulation))
+            {
+                return;
+            }
             int selectedContinent = int.Parse(listBoxContinents.SelectedValue.ToString());
-            var context = new WorldDbEntities();
+            using var context = new WorldDbEntities();
             var continent = context.Continents.FirstOrDefault(x => x.ContinentId == selectedContinent);
             var country = new Country
             {
@@ -162,12 +171,15 @@ namespace ContinentsEditor
         protected void btn_EditTown(object sender, EventArgs e)
         {
             string townName = TextBoxTownName.Text;
-            int population = int.Parse(TextBoxPopulation.Text.ToString());
+            if (!int.TryParse(TextBoxPopulation.Text.ToString(), out int population))
+            {
+                return;
+            }
             int countryid = int.Parse(gridViewCountries.SelectedDataKey.Value.ToString());
             // Session["selectedTownIndex"] must have been set by Edit_Command first; if it is
             // missing, ToString throws.
             int townId = int.Parse(Session["selectedTownIndex"].ToString());
-            var context = new WorldDbEntities();
+            using var context = new WorldDbEntities();
             var town = context.Towns.FirstOrDefault(x => x.TownId == townId);
             town.Name = townName;
             town.Population = population;
@@ -188,7 +200,7 @@ namespace ContinentsEditor
             ButtonAddTown.Visible = false;
             ButtonEditTown.Visible = true;
             int townId = int.Parse(e.CommandArgument.ToString());
-            var context = new WorldDbEntities();
+            using var context = new WorldDbEntities();
             var town = context.Towns.FirstOrDefault(x => x.TownId == townId);
             TextBoxTownName.Text = town.Name;
             TextBoxPopulation.Text = town.Population.ToString();
@@ -202,7 +214,7 @@ namespace ContinentsEditor
         protected void DeleteTown_Command(object sender, CommandEventArgs e)
         {
             int townId = int.Parse(e.CommandArgument.ToString());
-            var context = new WorldDbEntities();
+            using var context = new WorldDbEntities();
             Town townToDelete = context.Towns.FirstOrDefault(x => x.TownId == townId);
             context.Towns.Remove(townToDelete);
             context.SaveChanges();
@@ -232,7 +244,7 @@ namespace ContinentsEditor
         {
             addCountryContainer.Visible = true;
             int selectedId = int.Parse(gridViewCountries.DataKeys[e.NewEditIndex].Value.ToString());
-            var context = new WorldDbEntities();
+            using var context = new WorldDbEntities();
             var country = context.Countries.FirstOrDefault(x => x.CountryId == selectedId);
             TextBoxAddCountryName.Text = country.Name;
             TextBoxAddCountryPopulation.Text = country.Population.ToString();
@@ -247,7 +259,7 @@ namespace ContinentsEditor
         protected void gridViewCountries_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
             int selectedId = int.Parse(gridViewCountries.DataKeys[e.RowIndex].Value.ToString());
-            var context = new WorldDbEntities();
+            using var context = new WorldDbEntities();
             var countryToDelete = context.Countries.
                 FirstOrDefault(x => x.CountryId == selectedId);
             context.Countries.Remove(countryToDelete);

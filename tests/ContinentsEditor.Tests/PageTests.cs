@@ -87,6 +87,7 @@ namespace ContinentsEditor.Tests
             var country = Site.Unique("Country");
             Pick(Seed()[0]);
             Post("ButtonAddCountry");
+            Post("btnAddCountry", "", "TextBoxAddCountryName", country, "TextBoxAddCountryPopulation", "", "TextBoxAddCountryLanguage", "L");
             Post("btnAddCountry", "", "TextBoxAddCountryName", country, "TextBoxAddCountryPopulation", "42", "TextBoxAddCountryLanguage", "L");
             Assert.Contains(country, browser.Html);
             Assert.Equal(continent, Site.Sql("SELECT \"ContinentId\" FROM \"Countries\" WHERE \"Name\" = @p0 AND \"Population\" = @p1", country, 42));
@@ -100,6 +101,7 @@ namespace ContinentsEditor.Tests
             Pick(ids[0]);
             Post("gridViewCountries", "Edit$0");
             Assert.Contains($"value=\"{country}\"", browser.Html);
+            Post("EditCountry", "", "TextBoxAddCountryName", renamed, "TextBoxAddCountryPopulation", "x", "TextBoxAddCountryLanguage", "New");
             Post("EditCountry", "", "TextBoxAddCountryName", renamed, "TextBoxAddCountryPopulation", "7", "TextBoxAddCountryLanguage", "New");
             Assert.Contains(renamed, browser.Html);
             Assert.Equal(renamed + " 7 New", Site.Sql(
@@ -124,6 +126,7 @@ namespace ContinentsEditor.Tests
             var ids = Seed(Site.Unique("Country"));
             Pick(ids[0], true);
             Post("addTownButton");
+            Post("ButtonAddTown", "", "TextBoxTownName", town, "TextBoxPopulation", "");
             Post("ButtonAddTown", "", "TextBoxTownName", town, "TextBoxPopulation", "77");
             Assert.Contains(town + " (77)", browser.Html);
             Assert.Equal(ids[1], Site.Sql("SELECT \"CountryId\" FROM \"Towns\" WHERE \"Name\" = @p0", town));
@@ -137,6 +140,7 @@ namespace ContinentsEditor.Tests
             Pick(ids[0], true);
             Post(browser.Link("EditTown"));
             Assert.Contains($"value=\"{town}\"", browser.Html);
+            Post("ButtonEditTown", "", "TextBoxTownName", renamed, "TextBoxPopulation", "x");
             Post("ButtonEditTown", "", "TextBoxTownName", renamed, "TextBoxPopulation", "51");
             Assert.Contains(renamed + " (51)", browser.Html);
             Assert.Equal(renamed + " 51", Site.Sql("SELECT concat_ws(' ', \"Name\", \"Population\") FROM \"Towns\" WHERE \"TownId\" = @p0", ids[2]));
@@ -159,7 +163,12 @@ namespace ContinentsEditor.Tests
             string country = Site.Unique("Country"), town = Site.Unique("Town");
             var ids = Seed(country);
             browser.Get("AddTown.aspx");
+            browser.Post("AddTown.aspx", "btnAdd", "", "txtTownName", town, "txtPopulation", "", "txtCountryName", country);
+            Assert.Contains("Population must be a whole number.", browser.Html);
+            browser.Post("AddTown.aspx", "btnAdd", "", "txtTownName", town, "txtPopulation", "12", "txtCountryName", town);
+            Assert.Contains("No country has that name.", browser.Html);
             browser.Post("AddTown.aspx", "btnAdd", "", "txtTownName", town, "txtPopulation", "12", "txtCountryName", country);
+            Assert.DoesNotContain("No country", browser.Html);
             Pick(ids[0], true);
             Assert.Contains(town + " (12)", browser.Html);
         }
