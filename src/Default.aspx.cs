@@ -64,8 +64,8 @@ namespace ContinentsEditor
         /// </summary>
         protected void btn_AddTown(object sender, EventArgs e)
         {
-            string townName = TextBoxTownName.Text.ToString();
-            if (!int.TryParse(TextBoxPopulation.Text.ToString(), out int population))
+            string townName = TextBoxTownName.Text;
+            if (!int.TryParse(TextBoxPopulation.Text, out int population))
             {
                 return;
             }
@@ -128,13 +128,13 @@ namespace ContinentsEditor
 
         protected void btn_AddCountry(object sender, EventArgs e)
         {
-            string countryName = TextBoxAddCountryName.Text.ToString();
+            string countryName = TextBoxAddCountryName.Text;
             string countryLanguage = TextBoxAddCountryLanguage.Text;
-            if (!int.TryParse(TextBoxAddCountryPopulation.Text.ToString(), out int countryPopulation))
+            if (!int.TryParse(TextBoxAddCountryPopulation.Text, out int countryPopulation))
             {
                 return;
             }
-            int selectedContinent = int.Parse(listBoxContinents.SelectedValue.ToString());
+            int selectedContinent = int.Parse(listBoxContinents.SelectedValue);
             using var context = new WorldDbEntities();
             var continent = context.Continents.FirstOrDefault(x => x.ContinentId == selectedContinent);
             var country = new Country
@@ -171,7 +171,7 @@ namespace ContinentsEditor
         protected void btn_EditTown(object sender, EventArgs e)
         {
             string townName = TextBoxTownName.Text;
-            if (!int.TryParse(TextBoxPopulation.Text.ToString(), out int population))
+            if (!int.TryParse(TextBoxPopulation.Text, out int population))
             {
                 return;
             }
