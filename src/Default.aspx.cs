@@ -110,8 +110,8 @@ namespace ContinentsEditor
             var continent = context.Continents.FirstOrDefault(x => x.ContinentId == selectedContinent);
             // Session["selectedCountryIndex"] must have been set by RowEditing first; if it is
             // missing, ToString throws.
-            int index = int.Parse(Session["selectedCountryIndex"].ToString());
-            var country = context.Countries.FirstOrDefault(x => x.CountryId == index);
+            int countryId = int.Parse(Session["selectedCountryIndex"].ToString());
+            var country = context.Countries.FirstOrDefault(x => x.CountryId == countryId);
 
             country.Name = countryName;
             country.Population = countryPopulation;
@@ -175,7 +175,7 @@ namespace ContinentsEditor
             {
                 return;
             }
-            int countryid = int.Parse(gridViewCountries.SelectedDataKey.Value.ToString());
+            int countryId = int.Parse(gridViewCountries.SelectedDataKey.Value.ToString());
             // Session["selectedTownIndex"] must have been set by Edit_Command first; if it is
             // missing, ToString throws.
             int townId = int.Parse(Session["selectedTownIndex"].ToString());
@@ -184,7 +184,7 @@ namespace ContinentsEditor
             town.Name = townName;
             town.Population = population;
             context.SaveChanges();
-            var country = context.Countries.FirstOrDefault(x => x.CountryId == countryid);
+            var country = context.Countries.FirstOrDefault(x => x.CountryId == countryId);
             ListViewTowns.DataSource = country.Towns;
             ListViewTowns.DataBind();
             addTownContainer.Visible = false;
